@@ -58,7 +58,7 @@ public static class Game {
 		Make("Player", typeof(PlayerController), typeof(Rigidbody2D), typeof(Collider2D)).tag = "Player";
 		Make("Main Camera", typeof(Camera), typeof(CameraController)).tag = "MainCamera";
 		GameObject manager = Make("Level Manager", typeof(LevelManager2), typeof(AudioSource), typeof(CheckpointManager), typeof(GUIController2));
-		manager.GetComponent<LevelManager2>().playerPositions = Enumerable.Range(0, Levels + 1).Select(n => new Vector3(0, n % 3 == 0 ? 4 : 0, 0)).ToArray();
+		manager.GetComponent<LevelManager2>().playerPositions = Enumerable.Range(0, Levels + 2).Select(n => new Vector3(0, n % 3 == 0 ? 4 : 0, 0)).ToArray();
 		manager.GetComponent<AudioSource>().clip = new AudioClip { name = "success" };
 		// levels 2 and 5 are checkpoints, resumed with the score of the clouds before them
 		manager.GetComponent<CheckpointManager>().checkPoints = new int[] { 0, 0, 3, 0, 0, 12, 0, 0, 0, 0 };

@@ -151,7 +151,7 @@ public class LevelManager2 : MonoBehaviour {
 		// The prefab name is built from the level number, e.g. "Level Layout 3".
 		currentLoaded = (GameObject)Resources.Load("Level Layout "+ sceneToLoad);
 		if(currentLoaded != null){ currentLoaded = (GameObject)Instantiate(currentLoaded, Vector3.zero, Quaternion.identity); }
-		moveCam = currentLoaded.CompareTag("MoveCam");
+		moveCam = currentLoaded != null && currentLoaded.CompareTag("MoveCam");
 		
 		
 		
@@ -210,6 +210,9 @@ public class LevelManager2 : MonoBehaviour {
 		//setting our ID
 		string gameID = null;
 		gameID = androidGameId;
+#if UNITY_IOS
+		gameID = iosGameId;
+#endif
 		
 		//check if ads are supported and ads not removed
 		if (Advertisement.isSupported && !Advertisement.isInitialized && !DataObject.instance.adsRemoved){ //IAP implementation

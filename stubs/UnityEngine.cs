@@ -86,9 +86,7 @@ public static class Time {
 
 public struct Vector2 { public static Vector2 zero; }
 public struct Quaternion { public static Quaternion identity; }
-public struct Vector3 {
-	public float x, y, z;
-	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+public record struct Vector3(float x, float y, float z) {
 	public static Vector3 zero;
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator *(Vector3 a, float k) => new Vector3(a.x * k, a.y * k, a.z * k);
@@ -100,10 +98,7 @@ public struct Vector3 {
 	}
 	public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 }
-public struct Color {
-	public float r, g, b;
-	public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; }
-}
+public record struct Color(float r, float g, float b);
 
 public class Camera : Behaviour {
 	public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();

@@ -81,6 +81,9 @@ public class GameTests {
 	public void NextLevelOnlyAfterEveryCloudAndTheDelay() {
 		Assert.StartsWith("Level 1 | Score: 3", Run("load 2, land, land, land, wait 0.9"));
 		Assert.StartsWith("Level 2 | Score: 3 | High Score: 3 | clouds lit 0/3", Run("wait 0.1"));
+		// after the last layout, an empty level
+		DataObject.instance.checkPoint = 9;
+		Assert.StartsWith("Level 10", Run("load 2, wait 2, land, land, land, wait 1"));
 	}
 
 	[Fact]
