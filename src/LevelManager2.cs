@@ -52,8 +52,6 @@ public class LevelManager2 : MonoBehaviour {
 	public string androidGameId;
 	public bool enableTestMode;
 	
-	static System.Action<bool> jv;
-	
 	void Start () {
 		AdsInit ();
 		player = GameObject.FindGameObjectWithTag("Player").transform;
